@@ -125,6 +125,7 @@ public class CharacterSelectEvent : MonoBehaviour {
 		p["callback"] = callback;
 
 		Game.Instance.OnAlert("Sharing..Please wait..",true, false, 0.0f);
+		FacebookHandler.Instance.Post(p);
 		
 		CloseUnlockChar();
 	}

@@ -10,7 +10,7 @@ using Norvivia.Exceptions;
 /// </summary>
 public class GraphObject 
 {
-	private string graphURL = "https://graph.facebook.com/v2.0/";
+	public static string graphURL = "https://graph.facebook.com/v2.0/";
 
 	public float progress { get; private set; }
 

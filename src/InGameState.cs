@@ -1,0 +1,7 @@
+public enum InGameState
+{
+	TapToSwim,
+	FishCanSwim,
+	FishDied,
+	FishReachEnd
+}
