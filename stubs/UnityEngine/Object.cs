@@ -93,7 +93,7 @@ namespace UnityEngine
 			bool was = activeInHierarchy;
 			active = value;
 			if (activeInHierarchy) Wake();
-			else if (was) Each(c => { if (c is Behaviour b && b.enabled) Host.Send(b, "OnDisable"); });
+			else if (was) Each(c => c.Sleep());
 		}
 
 		internal void Each(Action<Component> a)
@@ -159,7 +159,7 @@ namespace UnityEngine
 			if (destroyed) return;
 			bool was = activeInHierarchy;
 			destroyed = true;
-			if (was) Each(c => { if (c is Behaviour b && b.enabled) Host.Send(c, "OnDisable"); });
+			if (was) Each(c => c.Sleep());
 			foreach (Transform t in transform.children.ToArray()) t.gameObject.Kill();
 			foreach (Component c in comps.ToArray()) c.Kill();
 			transform.parent = null;
@@ -185,10 +185,15 @@ namespace UnityEngine
 			if (this is Behaviour b && b.enabled) Host.Send(this, "OnEnable");
 		}
 
+		internal void Sleep()
+		{
+			if (this is Behaviour b && b.enabled) Host.Send(this, "OnDisable");
+		}
+
 		internal void Kill()
 		{
 			if (destroyed) return;
-			if (this is Behaviour b && b.enabled && gameObject.activeInHierarchy) Host.Send(this, "OnDisable");
+			if (gameObject.activeInHierarchy) Sleep();
 			if (awake) Host.Send(this, "OnDestroy");
 			destroyed = true;
 		}
