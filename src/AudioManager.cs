@@ -130,7 +130,7 @@ public class AudioManager : MonoBehaviour
 	}
 
 	/// <summary>
-	/// Looping sounds get a new AudioSource every call and nothing here stops or removes it.
+	/// Each looping clip gets one AudioSource, reused by later calls; nothing here stops or removes it.
 	/// </summary>
 	public void playSound( AudioClip p_clip, bool p_isLooping )
 	{
@@ -140,6 +140,12 @@ public class AudioManager : MonoBehaviour
 			}
 		} 
 		else {
+			foreach( AudioSource looping in instance.gameObject.GetComponents<AudioSource>() ) {
+				if( looping != m_defaultEmitter && looping.loop && looping.clip == p_clip ) {
+					if( m_soundEnabled && !looping.isPlaying ) looping.Play();
+					return;
+				}
+			}
 			AudioSource source = instance.gameObject.AddComponent<AudioSource>();
 			source.minDistance = 10.0f;
 			source.clip = p_clip;

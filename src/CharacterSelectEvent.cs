@@ -11,10 +11,9 @@ public class CharacterSelectEvent : MonoBehaviour {
 	public TweenPosition dropdown;
 
 	/// <summary>
-	/// The key is set just before it is tested, so Gloria always shows as unlocked.
+	/// Gloria shows grey until sharing has saved the unlock key.
 	/// </summary>
 	void OnEnable(){
-		PlayerPrefs.SetInt ("gloriaUnlocked",1);
 		if (PlayerPrefs.HasKey("gloriaUnlocked")) {
 			gloria.color = Color.white;
 		}

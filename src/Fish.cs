@@ -406,7 +406,7 @@ public class Fish : MonoBehaviour {
 			yield return new WaitForEndOfFrame();
 		}
 		
-		newPos.x = 10;
+		newPos.y = 10;
 		myTransform.position = newPos;
 	}
 }

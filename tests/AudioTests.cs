@@ -9,7 +9,11 @@ public class AudioTests : Scene {
 		Assert.Equal(1f, PlayerPrefs.GetFloat("MusicVolume"));
 		Assert.Equal(1, PlayerPrefs.GetInt("SoundEnabled"));
 		audio.playSound(new AudioClip("splash"), false);
-		audio.playSound(new AudioClip("bubbles"), true);
+		AudioClip bubbles = new AudioClip("bubbles");
+		audio.playSound(bubbles, true);
+		int sources = Object.FindObjectsOfType(typeof(AudioSource)).Length;
+		audio.playSound(bubbles, true);
+		Assert.Equal(sources, Object.FindObjectsOfType(typeof(AudioSource)).Length);
 		audio.playSoundEffect(3);
 		audio.AddFX(new AudioClip("flap"));
 		audio.PlaySoundEffect(0);
@@ -20,7 +24,7 @@ public class AudioTests : Scene {
 		Assert.Contains("one-shot gap at 0.7", heard);
 		Assert.Contains("one-shot flap at 0.7", heard);
 		Assert.Contains("pop at (1.00, 1.00, 1.00)", heard);
-		int sources = Object.FindObjectsOfType(typeof(AudioSource)).Length;
+		sources = Object.FindObjectsOfType(typeof(AudioSource)).Length;
 		Wait(0.6f);
 		Assert.Equal(sources - 1, Object.FindObjectsOfType(typeof(AudioSource)).Length);
 

@@ -25,7 +25,7 @@ public class GameTests : Scene {
 	[Fact]
 	public void UnlockPromptTweensInAndHidesAfterTweeningOut(){
 		Load(1);
-		Assert.Equal(Color.white, Select().gloria.color);
+		Assert.Equal(Color.grey, Select().gloria.color);
 		GameObject panel = Select().dropdownParent;
 		Select().OpenUnlockChar();
 		Assert.True(panel.activeSelf);

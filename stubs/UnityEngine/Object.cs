@@ -124,6 +124,7 @@ namespace UnityEngine
 
 		public Component GetComponent(Type t) { return comps.Find(t.IsInstanceOfType); }
 		public T GetComponent<T>() where T : Component { return (T)GetComponent(typeof(T)); }
+		public T[] GetComponents<T>() where T : Component { return comps.FindAll(c => c is T).ConvertAll(c => (T)c).ToArray(); }
 
 		public void SendMessage(string method, object value = null)
 		{
