@@ -152,7 +152,7 @@ public class Fish : MonoBehaviour {
 		inGameEvents.UpdateScore (Life);
 		
 		if(Life > 0){
-			UISpriteAnimationwExtension.Play(inGameEvents.heartBreakAnim);
+			UISpriteAnimationExtension.Play(inGameEvents.heartBreakAnim);
 			StartCoroutine("FishBump"); 
 		}
 		else{
@@ -200,7 +200,7 @@ public class Fish : MonoBehaviour {
 		inGameEvents.UpdateScore (Life);
 
 		if(Life > 0){
-			UISpriteAnimationwExtension.Play(inGameEvents.heartBreakAnim);
+			UISpriteAnimationExtension.Play(inGameEvents.heartBreakAnim);
 			StartCoroutine("FishBump"); 
 		}
 		else{

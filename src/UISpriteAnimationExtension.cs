@@ -1,7 +1,7 @@
 /// <summary>
 /// Plays a sprite animation once from its first frame.
 /// </summary>
-public static class UISpriteAnimationwExtension {
+public static class UISpriteAnimationExtension {
 	public static void Play(UISpriteAnimation animation){
 		animation.loop = false;
 		animation.Reset();
