@@ -64,15 +64,15 @@ public class CameraController : MonoBehaviour {
 	/// <summary>
 	/// Sets no saved values, so a looping controller will not repeat this shake.
 	/// </summary>
-	public void Shake(float intesity){
-		shakeIntensity = intesity;
+	public void Shake(float intensity){
+		shakeIntensity = intensity;
 		shakeDecay = 0.001f;
 	}
 	
-	public void Shake(float intesity, float decay){
-		shakeIntensity = intesity;
+	public void Shake(float intensity, float decay){
+		shakeIntensity = intensity;
 		shakeDecay = decay;
-		savedIntensity = intesity;
+		savedIntensity = intensity;
 		savedDecay = decay;
 	}
 	
