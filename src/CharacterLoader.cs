@@ -5,7 +5,7 @@ public class CharacterLoader : MonoBehaviour {
 	// Use this for initialization
 	void Awake () {
 		// Prefab name comes from the chosen index, e.g. index 2 loads "Character2" from Resources.
-		GameObject character = (GameObject)Instantiate(Resources.Load<GameObject>("Character"+Game.Instance.characterIndex));
+		Instantiate(Resources.Load<GameObject>("Character"+Game.Instance.characterIndex));
 	
 	}
 	
